@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Reflection;
+using System.ComponentModel;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
@@ -37,6 +39,44 @@ namespace TeltaTia
     /// match, so such columns keep their default alignment.
     /// </summary>
     private static List<Type> _numericTypes = new List<Type>() { typeof(byte), typeof(decimal), typeof(double), typeof(short), typeof(int), typeof(long), typeof(sbyte), typeof(float), typeof(ushort), typeof(uint), typeof(ulong) };
+
+    #endregion
+
+    #region Control_Extension
+
+    /// <summary>
+    /// Sets a property of the control by name, on the control's UI thread when called from another thread.
+    /// </summary>
+    public static void SetProperty(this Control control, string propertyName, object value)
+    {
+      if (control.InvokeRequired)
+      {
+        control.Invoke(new Action<Control, string, object>(SetProperty), control, propertyName, value);
+        return;
+      }
+
+      control.GetType().GetProperty(propertyName).SetValue(control, value, null);
+    }
+
+    /// <summary>
+    /// Detaches every handler of the control's events: those kept in Component.Events and those kept in
+    /// the event fields of the control's own classes.
+    /// </summary>
+    public static void RemoveAllEventHandlers(this Control control)
+    {
+      EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control, null);
+      events.Dispose();
+
+      for (Type type = control.GetType(); type != typeof(Control); type = type.BaseType)
+      {
+        foreach (EventInfo ev in type.GetEvents(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        {
+          FieldInfo field = type.GetField(ev.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+          if (field != null && typeof(Delegate).IsAssignableFrom(field.FieldType))
+            field.SetValue(control, null);
+        }
+      }
+    }
 
     #endregion
 

@@ -694,11 +694,13 @@ namespace TeltaTia
                     {
                         if (ctrl is Label)
                         {
-                            // A greyed label is passed back through lblName_Click so its colour
-                            // returns to ControlText. That call also flips the tagged series'
-                            // Visible flag.
+                            // A greyed label returns to ControlText, and its series is shown again
+                            // when it has a counter, as UpdateSeries has just set it.
                             if (ctrl.ForeColor != SystemColors.ControlText)
-                                lblName_Click(ctrl, EventArgs.Empty);
+                            {
+                                ctrl.ForeColor = SystemColors.ControlText;
+                                (ctrl.Tag as NumericSeries).Visible = !string.IsNullOrEmpty((ctrl.Tag as NumericSeries).Label);
+                            }
 
                             ctrl.Text = (ctrl.Tag as NumericSeries).Label;
                         }
