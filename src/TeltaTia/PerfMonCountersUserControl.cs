@@ -453,7 +453,7 @@ namespace TeltaTia
             }
             finally
             {
-                if (!releaseConnection)
+                if (!releaseConnection && cn != null)
                     cn.Close();
 
                 this.SetProperty("Enabled", true);

@@ -56,10 +56,10 @@ namespace TeltaTia.Tests
     /// A shown control whose Show Chart runs the query as a host does; errors are noted with the Enabled
     /// state and the first line of the message (the client's Message repeats the server's text).
     /// </summary>
-    private PerfMonCountersUserControl NewControl(int port)
+    private PerfMonCountersUserControl NewControl(int port, string extra = "")
     {
       List<PerfMonCounterItem> counters = Enumerable.Range(1, 6).Select(i => new PerfMonCounterItem() { Id = i, Name = "Counter " + i }).ToList();
-      string connection = "Data Source=127.0.0.1," + port + ";User ID=u;Password=p;Initial Catalog=PerfMon;Connect Timeout=2;Pooling=false";
+      string connection = "Data Source=127.0.0.1," + port + ";User ID=u;Password=p;Initial Catalog=PerfMon;Connect Timeout=2;Pooling=false" + extra;
       PerfMonCountersUserControl control = new PerfMonCountersUserControl("srv", counters, connection);
       control.RefreshData += (sender, e) => control.RefreshControlData(_start, _start.AddMinutes(90), _interval, 1);
       control.ErrorOccurred += (sender, e) =>
@@ -142,7 +142,7 @@ namespace TeltaTia.Tests
     }
 
     [Fact]
-    public void RefusedCallAndUnreachableServerRaiseErrorOccurred()
+    public void RefusedCallUnreachableServerAndMalformedConnectionRaiseErrorOccurred()
     {
       Check(new[] { "Counter 1" }, new string[0]);
       _interval = 0;
@@ -160,6 +160,13 @@ namespace TeltaTia.Tests
       Assert.Equal(2, _errors.Count);
       Assert.StartsWith("SqlException disabled: ", _errors[1]);
       Assert.True(unreachable.Enabled);
+
+      // A malformed connection string fails before any connection exists.
+      PerfMonCountersUserControl malformed = NewControl(_server.Port, ";Bogus Key=1");
+      ShowChart(malformed);
+      Assert.Equal(3, _errors.Count);
+      Assert.StartsWith("ArgumentException disabled: ", _errors[2]);
+      Assert.True(malformed.Enabled);
     }
 
     [Fact]

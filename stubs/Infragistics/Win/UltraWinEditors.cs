@@ -131,7 +131,7 @@ namespace Infragistics.Win.UltraWinEditors
             }
             else if (length == 0 && c == '\x7f')
                 length = 1;
-            else if (!char.IsDigit(c))
+            else if (!char.IsDigit(c) && c != '\b' && c != '\x7f')
                 return;
             for (int i = Math.Max(start, 0); i < start + length && i < text.Length; i++)
                 if (IsDigitPosition(i))

@@ -74,8 +74,8 @@ namespace Infragistics.Win.UltraWinToolTip
                 container.Add(this);
         }
 
-        /// <summary>Milliseconds a shown tooltip stays up; 0 keeps it until hidden.</summary>
-        public int AutoPopDelay { get; set; }
+        /// <summary>Milliseconds a shown tooltip stays up, 5000 as for a ToolTip; 0 keeps it until hidden.</summary>
+        public int AutoPopDelay { get; set; } = 5000;
 
         public ContainerControl ContainingControl { get; set; }
 
