@@ -376,6 +376,8 @@ namespace TeltaTia
             // True when the caller supplied the connection. Such a connection is used as it is and
             // left open. Otherwise one is opened here and closed in the finally block.
             bool releaseConnection = cn != null;
+            // The last executed counters, put back when this query fails.
+            string[] executedLeft = _LeftCurrentCounters, executedRight = _RightCurrentCounters;
 
             try
             {
@@ -393,7 +395,8 @@ namespace TeltaTia
                     daChartData.SelectCommand.Parameters.AddWithValue("@EndTime", endTime);
                                        
                     List<PerfMonCounterItem> counterItems = cmbLeftCustomCounters.GetCheckedItems<PerfMonCounterItem>();
-                    // Names of the queried counters are recorded before the query runs.
+                    // Names of the queried counters are recorded before the query runs, and
+                    // the catch block puts back the previous ones when it fails.
                     // IsCurrentSelection and the restore buttons compare against them.
                     _LeftCurrentCounters = new string[counterItems.Count];
 
@@ -448,6 +451,8 @@ namespace TeltaTia
             }
             catch (Exception ex)
             {
+                _LeftCurrentCounters = executedLeft;
+                _RightCurrentCounters = executedRight;
                 if (ErrorOccurred != null)
                     ErrorOccurred(this, new UnhandledExceptionEventArgs(ex, false));
             }

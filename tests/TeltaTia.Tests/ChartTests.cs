@@ -144,6 +144,15 @@ namespace TeltaTia.Tests
       AssertWindow("Y", 0.8, 0.1);
       TestHost.Call(_chart, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, left + 10, bottom - 10, 120));
       AssertWindow("Y", 0.8, 0.1);
+
+      // A chart with fewer than two layers leaves a click, a drag and a double-click alone.
+      using (UltraChartExPerfMon bare = new UltraChartExPerfMon())
+      {
+        TestHost.MouseDown(bare, 10, 10);
+        TestHost.MouseMove(bare, 40, 40, MouseButtons.Left);
+        TestHost.MouseUp(bare, 40, 40);
+        TestHost.Call(bare, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0));
+      }
     }
 
     [Fact]

@@ -149,6 +149,8 @@ namespace TeltaTia.Tests
       ShowChart(_control);
       Assert.Equal(new[] { "SqlException disabled: @TimeInterval must be 1 minute or more." }, _errors);
       Assert.True(_control.Enabled);
+      // A failed query leaves the last executed counters (none yet) as they were.
+      Assert.Empty(_control.LeftCurrentCounters);
 
       TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
       closed.Start();

@@ -74,6 +74,7 @@ namespace Infragistics.Win.Misc
         {
             set
             {
+                _theFocusPen.Dispose();
                 _theFocusPen = new Pen(value, 1.0f);
             }
         }
@@ -97,11 +98,11 @@ namespace Infragistics.Win.Misc
             // this control, this block of code is hit and a large outer rect gets drawn because
             // the focus rect does not change its draw area when the user clicks outside the button
             // but keeps the mouse button pressed down. Pretty weird bug, but we handle it here.
-            if ((_owner.IsMouseLeftButtonDown == false) && (_owner.IsMouseOver))
+            if (_owner.IsMouseLeftButtonDown != _owner.IsMouseOver)
             {
                 // Returning true without drawing hides the focus border while the mouse hovers
-                // with no button held. Returning false above leaves every other phase to the
-                // default drawing.
+                // with no button held, and while the button is held with the mouse outside.
+                // Returning false above leaves every other phase to the default drawing.
                 return true;
             }
 

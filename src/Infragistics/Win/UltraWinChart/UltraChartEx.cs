@@ -14,7 +14,7 @@ namespace Infragistics.Win.UltraWinChart
     {
       Bitmap bm = new Bitmap(13, 10);
       // The first fill uses a transparent brush over a new bitmap.
-      Graphics g = Graphics.FromImage(bm);
+      using (Graphics g = Graphics.FromImage(bm))
       using (SolidBrush sb = new SolidBrush(Color.Transparent))
       {
         g.FillRectangle(sb, 0, 0, bm.Width, bm.Height);
@@ -26,7 +26,7 @@ namespace Infragistics.Win.UltraWinChart
 
     public static void FillToolTipTitleImage(Bitmap bm, Color color)
     {
-      Graphics g = Graphics.FromImage(bm);
+      using (Graphics g = Graphics.FromImage(bm))
       using (SolidBrush sb = new SolidBrush(color))
       {
         // Fills inside a 1-pixel black border, from x=4 and y=1 up to one pixel short of the right

@@ -160,6 +160,11 @@ namespace Infragistics.Win.UltraWinChart
                 if (_scrolling)
                 {
                     _scrolling = false;
+                    // A drag that a scroll interrupted ends with no box and no zoom.
+                    base.Capture = false;
+                    _mouseDown = false;
+                    _endPoint = _startPoint;
+                    this.InvalidateLayers();
                 }
                 else if (_mouseDown)
                 {
@@ -225,8 +230,8 @@ namespace Infragistics.Win.UltraWinChart
 			base.OnMouseDown(e);
 
 
-			// left mouse button
-			if (e.Button == MouseButtons.Left)
+			// left mouse button, on a chart with both layers
+			if (e.Button == MouseButtons.Left && this.CompositeChart.ChartLayers.Count >= 2)
 			{
 				Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"];
 				Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"];
@@ -279,7 +284,7 @@ namespace Infragistics.Win.UltraWinChart
 			Point mloc = e.Location;
 
 
-			if (e.Button == MouseButtons.Left)
+			if (e.Button == MouseButtons.Left && this.CompositeChart.ChartLayers.Count >= 2)
 			{
 				Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"];
 				Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"];
@@ -361,6 +366,10 @@ namespace Infragistics.Win.UltraWinChart
 		protected override void OnMouseDoubleClick(MouseEventArgs e)
 		{
 			base.OnMouseDoubleClick(e);
+			if (this.CompositeChart.ChartLayers.Count < 2)
+			{
+				return;
+			}
 
 			Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"];
 			Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"];
@@ -457,7 +466,7 @@ namespace Infragistics.Win.UltraWinChart
 				return;
 			}
 			// The handlers index ChartLayers[1] directly, so a chart with fewer than two layers is
-			// left alone.
+			// left alone, here and in the mouse handlers.
 			if (grid.CompositeChart.ChartLayers.Count < 2)
 			{
 				return;
