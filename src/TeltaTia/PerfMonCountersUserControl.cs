@@ -313,14 +313,14 @@ namespace TeltaTia
         private void lblName_Click(object sender, EventArgs e)
         {
             Label label = sender as Label;
-            NumericSeries litem = label.Tag as NumericSeries;
-            if (litem == null)
+            NumericSeries series = label.Tag as NumericSeries;
+            if (series == null)
                 return;
 
             // The label colour doubles as the hidden flag. DarkGray means the series is hidden,
             // and UpdateLegends tests for anything other than ControlText.
             label.ForeColor = label.ForeColor == SystemColors.ControlText ? Color.DarkGray : SystemColors.ControlText;
-            litem.Visible = !litem.Visible;
+            series.Visible = !series.Visible;
         }
 
         private void btnChangeColorScheme_Click(object sender, EventArgs e)

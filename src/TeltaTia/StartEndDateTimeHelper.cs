@@ -26,13 +26,13 @@ namespace TeltaTia
     {
       // Walks up to the nearest UserControl or Form so the event handlers can be removed when that
       // container is disposed.
-      for (ancientControl = txtStartTime.Parent; ancientControl != null && !(ancientControl is UserControl) && !(ancientControl is Form); ancientControl = ancientControl.Parent)
+      for (ancestorControl = txtStartTime.Parent; ancestorControl != null && !(ancestorControl is UserControl) && !(ancestorControl is Form); ancestorControl = ancestorControl.Parent)
       {
       }
 
       // When no such container exists, the handlers are never removed.
-      if (ancientControl != null)
-        ancientControl.Disposed += new EventHandler(ancientControl_Disposed);
+      if (ancestorControl != null)
+        ancestorControl.Disposed += new EventHandler(ancestorControl_Disposed);
 
       this.txtStartTime = txtStartTime;
       this.txtEndTime = txtEndTime;
@@ -74,17 +74,17 @@ namespace TeltaTia
     
     #endregion
     
-    #region FUNCTION: ancientControl_Disposed
+    #region FUNCTION: ancestorControl_Disposed
 
     /// <summary>
     /// Detaches every handler this helper added; failures are swallowed so disposal of the form is
     /// never interrupted.
     /// </summary>
-    void ancientControl_Disposed(object sender, EventArgs e)
+    void ancestorControl_Disposed(object sender, EventArgs e)
     {
       try
       {
-        ancientControl.Disposed -= new EventHandler(ancientControl_Disposed);
+        ancestorControl.Disposed -= new EventHandler(ancestorControl_Disposed);
 
         if (txtStartTime != null)
         {
@@ -485,7 +485,7 @@ namespace TeltaTia
     #endregion
 
     #region Members
-    private Control ancientControl;
+    private Control ancestorControl;
     ComboBox cmbPredefinedPeriods;
     UltraDateTimeEditor txtStartTime;
     UltraDateTimeEditor txtEndTime;

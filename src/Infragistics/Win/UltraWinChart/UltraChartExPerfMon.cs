@@ -418,8 +418,8 @@ namespace Infragistics.Win.UltraWinChart
 			// instead of being treated as a zoom drag.
 			_scrolling = true;
 
-			UltraChart grid = sender as UltraChart;
-			if (grid == null)
+			UltraChart chart = sender as UltraChart;
+			if (chart == null)
 			{
 				return;
 			}
@@ -435,11 +435,11 @@ namespace Infragistics.Win.UltraWinChart
 					if (e.AxisNumber == Infragistics.UltraChart.Shared.Styles.AxisNumber.Y_Axis)
 					{
 						scaleParent = e.Axis.Scale;
-						scaleChild = ((Infragistics.UltraChart.Core.IScrollScaleWindow)((Infragistics.UltraChart.Core.IAdvanceAxis)grid.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"])).Scale;
+						scaleChild = ((Infragistics.UltraChart.Core.IScrollScaleWindow)((Infragistics.UltraChart.Core.IAdvanceAxis)chart.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"])).Scale;
 					}
 					else if (e.AxisNumber == Infragistics.UltraChart.Shared.Styles.AxisNumber.Y2_Axis)
 					{
-						scaleParent = ((Infragistics.UltraChart.Core.IScrollScaleWindow)((Infragistics.UltraChart.Core.IAdvanceAxis)grid.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"])).Scale;
+						scaleParent = ((Infragistics.UltraChart.Core.IScrollScaleWindow)((Infragistics.UltraChart.Core.IAdvanceAxis)chart.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"])).Scale;
 						scaleChild = e.Axis.Scale;
 					}
 
@@ -460,22 +460,22 @@ namespace Infragistics.Win.UltraWinChart
 		/// </summary>
 		private void UltraChartExPerfMon_FillSceneGraph(object sender, Infragistics.UltraChart.Shared.Events.FillSceneGraphEventArgs e)
 		{
-			UltraChart grid = sender as UltraChart;
-			if (grid == null)
+			UltraChart chart = sender as UltraChart;
+			if (chart == null)
 			{
 				return;
 			}
 			// The handlers index ChartLayers[1] directly, so a chart with fewer than two layers is
 			// left alone, here and in the mouse handlers.
-			if (grid.CompositeChart.ChartLayers.Count < 2)
+			if (chart.CompositeChart.ChartLayers.Count < 2)
 			{
 				return;
 			}
 
-			Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)(grid.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"]);
-			Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)(grid.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"]);
-            Infragistics.UltraChart.Core.IAdvanceAxis XAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)(grid.CompositeChart.ChartLayers[1].ChartLayer.Grid["X"]);
-            Infragistics.UltraChart.Core.IAdvanceAxis YAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)(grid.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"]);
+			Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)(chart.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"]);
+			Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)(chart.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"]);
+            Infragistics.UltraChart.Core.IAdvanceAxis XAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)(chart.CompositeChart.ChartLayers[1].ChartLayer.Grid["X"]);
+            Infragistics.UltraChart.Core.IAdvanceAxis YAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)(chart.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"]);
 
 
 			int diffX = Math.Abs(_endPoint.X - _startPoint.X);
@@ -526,16 +526,16 @@ namespace Infragistics.Win.UltraWinChart
 
 				// Converts the current scroll fraction into pixels. With an inner width of 400,
 				// Scale 1 and Scroll 0, the result is 0.
-				double scrollX = (grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width / XAxis0.Scale - grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width) * XAxis0.Scroll;
-				double scrollY = (grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height / YAxis0.Scale - grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height) * YAxis0.Scroll;
+				double scrollX = (chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width / XAxis0.Scale - chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width) * XAxis0.Scroll;
+				double scrollY = (chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height / YAxis0.Scale - chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height) * YAxis0.Scroll;
 				// Example: in a 400 px area at Scale 1, a 100 px wide box 150 px right of
 				// MapMinimum gives _scaleX = 0.25 and _scrollX = 150 / (400 - 100) = 0.5.
-				_scaleX = XAxis0.Scale * box.rect.Width / grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width;
-				_scaleY = YAxis0.Scale * box.rect.Height / grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height;
-				_scrollX = (box.rect.X - XAxis0.MapMinimum + scrollX) / (grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width / XAxis0.Scale - box.rect.Width);
+				_scaleX = XAxis0.Scale * box.rect.Width / chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width;
+				_scaleY = YAxis0.Scale * box.rect.Height / chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height;
+				_scrollX = (box.rect.X - XAxis0.MapMinimum + scrollX) / (chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Width / XAxis0.Scale - box.rect.Width);
 				// Y is measured up from the bottom pixel (MapMinimum), because screen Y grows
 				// downward while the axis grows upward.
-				_scrollY = (YAxis0.MapMinimum - box.rect.Bottom + scrollY) / (grid.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height / YAxis0.Scale - box.rect.Height);
+				_scrollY = (YAxis0.MapMinimum - box.rect.Bottom + scrollY) / (chart.CompositeChart.ChartLayers[0].ChartArea.InnerBounds.Height / YAxis0.Scale - box.rect.Height);
 
 				// Deferred with BeginInvoke so the axes are changed after this scene-graph pass
 				// finishes rather than during it.
