@@ -49,7 +49,7 @@ namespace TeltaTia
             {
                 // Otherwise, set the pivot to this item and check it.
                 this.SelectionManager.SetPivotItem(item, false);
-                (item as UltraListViewItem).CheckState = (CheckState.Checked == (item as UltraListViewItem).CheckState) ? CheckState.Unchecked : CheckState.Checked;
+                lvItem.CheckState = (CheckState.Checked == lvItem.CheckState) ? CheckState.Unchecked : CheckState.Checked;
             }
             // The base handler still runs after the check changes.
             return base.OnMouseDown(item, ref msginfo);

@@ -76,17 +76,17 @@ namespace Infragistics.Win.UltraWinChart
 			{
 				// An Extent of 0 means the X axis is hidden. Showing it again restores an extent
 				// of 110.
-				return (((Infragistics.UltraChart.Resources.Appearance.AxisAppearance)this.CompositeChart.ChartAreas.FromKey("area1").Axes.FromKey("axisX"))).Extent == 0;
+				return this.CompositeChart.ChartAreas.FromKey("area1").Axes.FromKey("axisX").Extent == 0;
 			}
 			set
 			{
 				if (value == true)
 				{
-					((Infragistics.UltraChart.Resources.Appearance.AxisAppearance)this.CompositeChart.ChartAreas.FromKey("area1").Axes.FromKey("axisX")).Extent = 0;
+					this.CompositeChart.ChartAreas.FromKey("area1").Axes.FromKey("axisX").Extent = 0;
 				}
 				else
 				{
-					((Infragistics.UltraChart.Resources.Appearance.AxisAppearance)this.CompositeChart.ChartAreas.FromKey("area1").Axes.FromKey("axisX")).Extent = 110;
+					this.CompositeChart.ChartAreas.FromKey("area1").Axes.FromKey("axisX").Extent = 110;
 
 				}
 			}
@@ -170,8 +170,6 @@ namespace Infragistics.Win.UltraWinChart
                 {
                     Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"];
                     Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"];
-                    Infragistics.UltraChart.Core.IAdvanceAxis XAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[1].ChartLayer.Grid["X"];
-                    Infragistics.UltraChart.Core.IAdvanceAxis YAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"];
 
                     Point mloc = e.Location;
 
@@ -235,8 +233,6 @@ namespace Infragistics.Win.UltraWinChart
 			{
 				Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"];
 				Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"];
-                Infragistics.UltraChart.Core.IAdvanceAxis XAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[1].ChartLayer.Grid["X"];
-                Infragistics.UltraChart.Core.IAdvanceAxis YAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"];
 
 				Point mloc = e.Location;
 
@@ -288,8 +284,6 @@ namespace Infragistics.Win.UltraWinChart
 			{
 				Infragistics.UltraChart.Core.IAdvanceAxis XAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["X"];
 				Infragistics.UltraChart.Core.IAdvanceAxis YAxis0 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"];
-                Infragistics.UltraChart.Core.IAdvanceAxis XAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[1].ChartLayer.Grid["X"];
-                Infragistics.UltraChart.Core.IAdvanceAxis YAxis1 = (Infragistics.UltraChart.Core.IAdvanceAxis)this.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"];
 
 
 				#region Set MouseLoc
@@ -435,11 +429,11 @@ namespace Infragistics.Win.UltraWinChart
 					if (e.AxisNumber == Infragistics.UltraChart.Shared.Styles.AxisNumber.Y_Axis)
 					{
 						scaleParent = e.Axis.Scale;
-						scaleChild = ((Infragistics.UltraChart.Core.IScrollScaleWindow)((Infragistics.UltraChart.Core.IAdvanceAxis)chart.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"])).Scale;
+						scaleChild = ((Infragistics.UltraChart.Core.IAdvanceAxis)chart.CompositeChart.ChartLayers[1].ChartLayer.Grid["Y"]).Scale;
 					}
 					else if (e.AxisNumber == Infragistics.UltraChart.Shared.Styles.AxisNumber.Y2_Axis)
 					{
-						scaleParent = ((Infragistics.UltraChart.Core.IScrollScaleWindow)((Infragistics.UltraChart.Core.IAdvanceAxis)chart.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"])).Scale;
+						scaleParent = ((Infragistics.UltraChart.Core.IAdvanceAxis)chart.CompositeChart.ChartLayers[0].ChartLayer.Grid["Y"]).Scale;
 						scaleChild = e.Axis.Scale;
 					}
 
