@@ -24,9 +24,9 @@ namespace Infragistics.Win.UltraWinEditors
                 return;
             }
 
-            // Only plain digit keys 0-9 on the main row (key values 48-57) go on to the selection
+            // Only plain digit keys 0-9 on the main row (Keys.D0 to Keys.D9) go on to the selection
             // logic. Any modifier, or a numpad digit, leaves the selection as it is.
-            if (e.Alt || e.Control || e.Shift || e.KeyValue < 48 || e.KeyValue > 57)
+            if (e.Alt || e.Control || e.Shift || e.KeyValue < (int)Keys.D0 || e.KeyValue > (int)Keys.D9)
             {
                 return;
             }
