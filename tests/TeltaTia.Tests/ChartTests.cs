@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.UltraChart.Core;
 using Infragistics.UltraChart.Data.Series;
@@ -65,7 +64,7 @@ namespace TeltaTia.Tests
     /// <summary>The control whose tooltip the manager shows now (null when hidden).</summary>
     private object ToolTipShownFor()
     {
-      return typeof(UltraToolTipManager).GetField("shown", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_chart.ToolTipManager);
+      return TestHost.Field<object>(_chart.ToolTipManager, "shown");
     }
 
     private void Drag(int x1, int y1, int x2, int y2)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.UltraChart.Data.Series;
 using Infragistics.UltraChart.Resources.Appearance;
@@ -35,19 +34,14 @@ namespace TeltaTia.Tests
       _form.Dispose();
     }
 
-    private T Field<T>(object owner, string name)
-    {
-      return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-    }
-
     private UltraListView LeftList()
     {
-      return Field<UltraListView>(Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters"), "_listView");
+      return TestHost.Field<UltraListView>(TestHost.Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters"), "_listView");
     }
 
     private string[] LeftChecked()
     {
-      return Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters").GetCheckedTextValues();
+      return TestHost.Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters").GetCheckedTextValues();
     }
 
     /// <summary>Clicks the row of the list's item, 18 px a row.</summary>
@@ -64,7 +58,7 @@ namespace TeltaTia.Tests
     [Fact]
     public void CheckListTogglesChecksRangesAndRefusesASixthCounter()
     {
-      UltraCheckComboBox combo = Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters");
+      UltraCheckComboBox combo = TestHost.Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters");
       TestHost.MouseDown(combo, 5, 5);
       TestHost.Pump();
       Assert.True(LeftList().Visible);
@@ -102,21 +96,21 @@ namespace TeltaTia.Tests
 
       _control.LeftCurrentCounters = new[] { "Counter 3", "Counter 1" };
       ClickItem(5);
-      ToggleButton restore = Field<ToggleButton>(_control, "tbRestoreCountersLeft");
+      ToggleButton restore = TestHost.Field<ToggleButton>(_control, "tbRestoreCountersLeft");
       restore.PerformClick();
       Assert.Equal(new[] { "Counter 3", "Counter 1" }, LeftChecked());
       Assert.False(restore.Checked);
 
       TestHost.Call(restore, "OnMouseHover", EventArgs.Empty);
-      UltraToolTipInfo info = Field<UltraToolTipManager>(_control, "ultraToolTipManager").GetUltraToolTip(restore);
+      UltraToolTipInfo info = TestHost.Field<UltraToolTipManager>(_control, "ultraToolTipManager").GetUltraToolTip(restore);
       Assert.Equal("Restore Last Executed Selection", info.ToolTipText);
     }
 
     [Fact]
     public void ColorSchemeButtonCyclesTheSchemes()
     {
-      UltraButtonEx button = Field<UltraButtonEx>(_control, "btnChangeColorScheme");
-      TableLayoutPanel legend = Field<TableLayoutPanel>(_control, "tblLegend");
+      UltraButtonEx button = TestHost.Field<UltraButtonEx>(_control, "btnChangeColorScheme");
+      TableLayoutPanel legend = TestHost.Field<TableLayoutPanel>(_control, "tblLegend");
       int stateChanges = 0;
       _control.StateChanged += (sender, e) => stateChanges++;
 
@@ -148,7 +142,7 @@ namespace TeltaTia.Tests
     {
       ClickItem(0);
       NumericSeries series = AllSeries().First();
-      Label name = Field<TableLayoutPanel>(_control, "tblLegend").Controls.OfType<Panel>()
+      Label name = TestHost.Field<TableLayoutPanel>(_control, "tblLegend").Controls.OfType<Panel>()
                    .SelectMany(p => p.Controls.OfType<Label>()).First(l => l.Tag == series);
       Assert.True(name.Visible);
       Assert.Equal("Counter 1", name.Text);
@@ -171,8 +165,8 @@ namespace TeltaTia.Tests
     [Fact]
     public void DateTimeBoxesStayInStepAndSetTheXAxisExtent()
     {
-      CheckBox left = Field<CheckBox>(_control, "chkShowTimeOnXAxisLeft");
-      CheckBox right = Field<CheckBox>(_control, "chkShowTimeOnXAxisRight");
+      CheckBox left = TestHost.Field<CheckBox>(_control, "chkShowTimeOnXAxisLeft");
+      CheckBox right = TestHost.Field<CheckBox>(_control, "chkShowTimeOnXAxisRight");
       AxisItem axisX = _control.perfMonChart.CompositeChart.ChartAreas.FromKey("area1").Axes.FromKey("axisX");
 
       left.Checked = true;
@@ -193,7 +187,7 @@ namespace TeltaTia.Tests
       int calls = 0;
       _control.RefreshData += (sender, e) => calls++;
       _control.Click += (sender, e) => calls++;
-      UltraButtonEx showChart = Field<UltraButtonEx>(_control, "btnShowChart");
+      UltraButtonEx showChart = TestHost.Field<UltraButtonEx>(_control, "btnShowChart");
       TestHost.Call(showChart, "OnClick", EventArgs.Empty);
       Assert.Equal(1, calls);
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinToolTip;
@@ -112,11 +111,10 @@ namespace TeltaTia.Tests
         Color flagged = Color.FromArgb(255, 208, 208);
         Assert.Equal(flagged, start.Appearance.BackColor);
         Assert.Equal(flagged, end.Appearance.BackColor);
-        FieldInfo shown = typeof(UltraToolTipManager).GetField("shown", BindingFlags.Instance | BindingFlags.NonPublic);
-        Assert.Same(start, shown.GetValue(tips));
+        Assert.Same(start, TestHost.Field<object>(tips, "shown"));
         Assert.Equal("Start Time must be less than End Time", tips.GetUltraToolTip(start).ToolTipTitle);
         Assert.False(helper.ValidateStartEndTime(false));
-        Assert.Same(end, shown.GetValue(tips));
+        Assert.Same(end, TestHost.Field<object>(tips, "shown"));
       }
     }
   }

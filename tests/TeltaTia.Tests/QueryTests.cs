@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.UltraChart.Data.Series;
 using Infragistics.Win.Misc;
@@ -68,20 +67,15 @@ namespace TeltaTia.Tests
       return control;
     }
 
-    private static T Field<T>(object owner, string name)
-    {
-      return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-    }
-
     private void Check(string[] left, string[] right)
     {
-      Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters").SetCheckedTextValues(left);
-      Field<UltraCheckComboBox>(_control, "cmbRightCustomCounters").SetCheckedTextValues(right);
+      TestHost.Field<UltraCheckComboBox>(_control, "cmbLeftCustomCounters").SetCheckedTextValues(left);
+      TestHost.Field<UltraCheckComboBox>(_control, "cmbRightCustomCounters").SetCheckedTextValues(right);
     }
 
     private static void ShowChart(PerfMonCountersUserControl control)
     {
-      TestHost.Call(Field<UltraButtonEx>(control, "btnShowChart"), "OnClick", EventArgs.Empty);
+      TestHost.Call(TestHost.Field<UltraButtonEx>(control, "btnShowChart"), "OnClick", EventArgs.Empty);
       TestHost.Pump();
     }
 
@@ -99,7 +93,7 @@ namespace TeltaTia.Tests
 
     private string[] Legend()
     {
-      return Field<TableLayoutPanel>(_control, "tblLegend").Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>())
+      return TestHost.Field<TableLayoutPanel>(_control, "tblLegend").Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>())
              .Where(l => l.Tag is NumericSeries && l.Visible).Select(l => l.Text).OrderBy(t => t).ToArray();
     }
 

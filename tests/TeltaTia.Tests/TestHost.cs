@@ -42,6 +42,12 @@ namespace TeltaTia.Tests
       while (DateTime.Now < until);
     }
 
+    /// <summary>Reads a private instance field of the owner's own class.</summary>
+    public static T Field<T>(object owner, string name)
+    {
+      return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+
     /// <summary>Calls a protected or private instance method, as the window messages would.</summary>
     public static object Call(object target, string method, params object[] args)
     {
